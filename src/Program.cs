@@ -1,5 +1,3 @@
-using GameStateManagement;
-
 namespace Hackathon
 {
 #if WINDOWS || XBOX
