@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework.Graphics;
 using Hackathon.Utility;
+using Hackathon.GameObjects.Items;
 using Microsoft.Xna.Framework;
 using Hackathon.Screens;
 using Microsoft.Xna.Framework.Input;

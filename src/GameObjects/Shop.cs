@@ -9,6 +9,7 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Hackathon.Utility;
+using Hackathon.GameObjects.Items;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Input;
 
