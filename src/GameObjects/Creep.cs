@@ -22,6 +22,7 @@ namespace Hackathon.GameObjects
         private bool finishedPath;
         private bool finishedPoint;
         public int range;
+        public Texture2D bulletTexture;
 
         public Creep( Texture2D texture, Texture2D overlay, Vector2 absolutePosition, Path _path, int width, int height)
         {
@@ -143,6 +144,19 @@ namespace Hackathon.GameObjects
                     spriteBatch.Draw(InGameScreen.healthRed, new Rectangle((int)vectorTemp.X + 1, healthBarY + 1, (int)((Width - 2) * (health / maxHealth)), 5), Color.Chocolate);
                 }
             }
+        }
+
+        public override void Fire()
+        {
+            // Aims from the creep's centre at the player's pivot, as Tower.Fire does.
+            Player p = InGameScreen.player;
+            Vector2 projectilePosition = this.getCenter();
+            Vector2 projectileVectorDirection = p.absolutePosition + new Vector2(25, 33) - projectilePosition;
+            if (projectileVectorDirection.Length() < 0.1f) return;
+            projectileVectorDirection.Normalize();
+            Projectile projectile = new Projectile(projectilePosition, projectileVectorDirection, bulletTexture);
+            projectile.isPlayer = false;
+            InGameScreen.projectiles.Add(projectile);
         }
 
         public bool fCollisionWithPlayer()
