@@ -176,7 +176,7 @@ namespace Hackathon.GameObjects
             Vector2 current = new Vector2(poc.X, poc.Y);
             while ((kr - current).Length() > 5)
             {
-                InGameScreen.map.mapOverlay.GetData<Color>(0, new Rectangle((int)current.X, (int)current.Y, 1, 1), data, 0, 1);
+                InGameScreen.map.GetOverlayData(new Rectangle((int)current.X, (int)current.Y, 1, 1), data);
                 if (data[0] == Color.White)
                 {
                     return false;

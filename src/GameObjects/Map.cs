@@ -19,6 +19,10 @@ namespace Hackathon.GameObjects
         public Texture2D mapTexture;
         public Texture2D mapOverlay;
         /// <summary>
+        /// The overlay's colours, row by row, read once when it loads.
+        /// </summary>
+        public Color[] mapOverlayColors;
+        /// <summary>
         /// Size of the background texture, which sets the world bounds used to clamp the player.
         /// </summary>
         int iBackgroundWidth;
@@ -28,6 +32,8 @@ namespace Hackathon.GameObjects
         {
             mapTexture = content.Load<Texture2D>(texturePath);
             mapOverlay = content.Load<Texture2D>(overlayPath);
+            mapOverlayColors = new Color[mapOverlay.Width * mapOverlay.Height];
+            mapOverlay.GetData<Color>(mapOverlayColors);
             iBackgroundWidth = mapTexture.Width;
             iBackgroundHeight = mapTexture.Height;
 
@@ -42,6 +48,15 @@ namespace Hackathon.GameObjects
             int rangeX = (int)(InGameScreen.player.getDrawVector().X + InGameScreen.player.Width / 2 - rangeRadius);
             int rangeY = (int)(InGameScreen.player.getDrawVector().Y + InGameScreen.player.Height / 2 - rangeRadius);
             spriteBatch.Draw(InGameScreen.rangeTexture, new Rectangle(rangeX, rangeY, rangeRadius*2, rangeRadius*2), Color.White);
+        }
+
+        /// <summary>
+        /// Copies the overlay's colours inside rect into data, row by row, as GetData does.
+        /// </summary>
+        public void GetOverlayData(Rectangle rect, Color[] data)
+        {
+            for (int i = 0; i < rect.Height; ++i)
+                System.Array.Copy(mapOverlayColors, (rect.Y + i) * mapOverlay.Width + rect.X, data, i * rect.Width, rect.Width);
         }
 
         public Rectangle SourceRectangle

@@ -59,7 +59,7 @@ namespace Hackathon.GameObjects
             int w = texture.Width * texture.Height;
             Color[] mapColors = new Color[w];
             Color[] shotColors = new Color[w];
-            InGameScreen.map.mapOverlay.GetData<Color>(0, new Rectangle(x, y, texture.Width, texture.Height), mapColors, 0, w);
+            InGameScreen.map.GetOverlayData(new Rectangle(x, y, texture.Width, texture.Height), mapColors);
             texture.GetData<Color>(shotColors);
             for (int i = 0; i < w; ++i)
                 if (mapColors[i] == Color.White && shotColors[i].A != 0)

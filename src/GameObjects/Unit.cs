@@ -102,13 +102,13 @@ namespace Hackathon.GameObjects
         }
         public bool fCollisionWithMap()
         {
-            // Leaving the map counts as a collision, which also keeps the GetData rectangle below
+            // Leaving the map counts as a collision, which also keeps the rectangle read below
             // inside the map overlay.
             if (X < 0 || X+Width > InGameScreen.map.Width || Y < 0 || Y+Height > InGameScreen.map.Height)
                 return true;
             int w = Width * Height;
             Color[] p_TmpOverlayColors = new Color[w];
-            InGameScreen.map.mapOverlay.GetData<Color>(0, new Rectangle((int)X, (int)Y, Width, Height), p_TmpOverlayColors, 0, w);
+            InGameScreen.map.GetOverlayData(new Rectangle((int)X, (int)Y, Width, Height), p_TmpOverlayColors);
             // A white map pixel under an opaque unit pixel is a collision; for a 32 by 32 unit,
             // row 2, column 5 compares index 69 in both arrays.
             for (int i = 0; i < Height; ++i)

@@ -1,7 +1,6 @@
 /*
  * Play: walking and what stops it, firing toward the cursor and where shots end.
  */
-using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -16,8 +15,9 @@ namespace Hackathon.Tests
     {
         static void PaintOverlay(Rectangle area, Color color)
         {
-            Color[] colors = Enumerable.Repeat(color, area.Width * area.Height).ToArray();
-            InGameScreen.map.mapOverlay.SetData(0, area, colors, 0, colors.Length);
+            for (int y = area.Top; y < area.Bottom; ++y)
+                for (int x = area.Left; x < area.Right; ++x)
+                    InGameScreen.map.mapOverlayColors[y * InGameScreen.map.mapOverlay.Width + x] = color;
         }
 
         [Fact]
