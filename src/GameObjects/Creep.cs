@@ -118,11 +118,14 @@ namespace Hackathon.GameObjects
             {
                 this.absolutePosition = old;
                 // Stepping back one waypoint, wrapping to the last index, gives the blocked creep
-                // a different target on the next update.
-                CurrentPointIndex--;
-                if (CurrentPointIndex < 0)
-                    CurrentPointIndex = path.list.Count - 1;
-                CurrentPoint = path.Get(CurrentPointIndex);
+                // a different target on the next update. A creep with no route has none to take.
+                if (!finishedPath)
+                {
+                    CurrentPointIndex--;
+                    if (CurrentPointIndex < 0)
+                        CurrentPointIndex = path.list.Count - 1;
+                    CurrentPoint = path.Get(CurrentPointIndex);
+                }
             }
         }
 

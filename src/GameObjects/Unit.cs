@@ -63,8 +63,8 @@ namespace Hackathon.GameObjects
             // The projectile's damage and this unit's own baseDamage are added together, so with
             // the default 3 and a projectile of 5, health drops by 8.
             health -= p.baseDamage+baseDamage;
-            // Seconds is only the seconds component of the elapsed time, 0 to 59.
-            lastHit = gameTime.TotalGameTime.Seconds;
+            // Whole seconds of game time, as Building.hit records them.
+            lastHit = (int)gameTime.TotalGameTime.TotalSeconds;
         }
         public void GenerateOverlayColors()
         {
@@ -77,15 +77,16 @@ namespace Hackathon.GameObjects
         public void TranslateToPoint(Vector2 target)
         {
             // Normalizing the direction from the center makes each call move exactly speed pixels,
-            // whatever the distance.
+            // whatever the distance; a target on the center has no direction, so the unit stays.
             Vector2 direction = target - getCenter();
+            if (direction == Vector2.Zero) return;
             direction.Normalize();
             absolutePosition += direction * speed;
         }
         public virtual void Update(GameTime gameTime)
         {
             aaSprite.Update(gameTime);
-            if (gameTime.TotalGameTime.Seconds - lastHit < 5)
+            if ((int)gameTime.TotalGameTime.TotalSeconds - lastHit < 5)
                 shouldDrawHealth = true;
             else
                 shouldDrawHealth = false;

@@ -237,7 +237,13 @@ namespace Hackathon.Screens
         private void InitializeHealthBar()
         {
             // Each health texture is a single solid pixel, so one texture can be stretched to any
-            // bar size when drawn.
+            // bar size when drawn. The previous game's textures are released first.
+            if (healthBlack != null)
+            {
+                healthBlack.Dispose();
+                healthRed.Dispose();
+                healthGreen.Dispose();
+            }
             healthBlack = new Texture2D(Game1.graphics.GraphicsDevice, 1, 1);
             healthBlack.SetData<Color>(new Color[] { Color.Black });
             healthRed = new Texture2D(Game1.graphics.GraphicsDevice, 1, 1);
@@ -617,6 +623,7 @@ namespace Hackathon.Screens
                     // and the loop breaks. A creep at or below zero health first pays the player
                     // through GetExperienceAndMoney and is then swapped out of creeps the same
                     // way.
+                    int shot = i;
                     for (j = 0; j < creC; j++)
                     {
                         if (creeps[j].fCollisionWithProjectile(projectiles[i]))
@@ -633,9 +640,9 @@ namespace Hackathon.Screens
                         }
                     }
 
-                    // The i >= 0 guard stops the building checks once a removal at slot 0 has
-                    // stepped i below zero.
-                    for (k = 0; k < towC && i >= 0; k++)
+                    // The i == shot guard stops the building checks once a removal has stepped i
+                    // back to an earlier, already handled slot, or below zero.
+                    for (k = 0; k < towC && i == shot; k++)
                     {
                         if (towers[k].fCollisionWithProjectile(projectiles[i]))
                         {
@@ -652,7 +659,7 @@ namespace Hackathon.Screens
                         }
                     }
 
-                    for (l = 0; l < barC && i >= 0; l++)
+                    for (l = 0; l < barC && i == shot; l++)
                     {
                         // While any guardian tower stands, the final barrack is skipped entirely,
                         // so shots pass it without being consumed.

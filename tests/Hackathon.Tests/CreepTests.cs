@@ -46,12 +46,23 @@ namespace Hackathon.Tests
                 Player player = InGameScreen.player;
                 player.experience = player.nextLevel - 10;
                 Creep creep = InGameScreen.creeps[0];
+                // A tower's fresh shot in the slot before does not hit its own tower.
+                Tower tower = InGameScreen.towers[0];
+                Projectile towerShot = new Projectile(tower.getCenter(), new Vector2(1, 0), InGameScreen.TowerBulletTexture);
+                towerShot.isPlayer = false;
+                InGameScreen.projectiles.Add(towerShot);
                 Projectile shot = new Projectile(creep.getCenter(), new Vector2(1, 0), InGameScreen.BulletTexture01);
                 shot.baseDamage = 10;
                 InGameScreen.projectiles.Add(shot);
                 Frame();
                 Assert.Equal(100 - 10 - 3, creep.health);
                 Assert.Contains(creep, InGameScreen.creeps);
+                Assert.Equal(tower.maxHealth, tower.health);
+                Assert.Contains(towerShot, InGameScreen.projectiles);
+                Assert.True(creep.shouldDrawHealth);
+                // A minute later, whatever second the hit fell on, the bar is hidden again.
+                Frame(60);
+                Assert.False(creep.shouldDrawHealth);
 
                 shot = new Projectile(creep.getCenter(), new Vector2(1, 0), InGameScreen.BulletTexture01);
                 shot.baseDamage = 1000;
@@ -66,6 +77,22 @@ namespace Hackathon.Tests
         }
 
         [Fact]
+        public void CreepWithoutARouteStaysWhenItsMoveIsBlocked()
+        {
+            Run(game =>
+            {
+                Start("QUEST");
+                Frame(3.1);
+                Creep model = InGameScreen.creeps[0];
+                Vector2 corner = new Vector2(InGameScreen.map.Width - 10, InGameScreen.map.Height - 10);
+                Creep creep = new Creep(model.aaSprite.t2dTexture, model.overlayTexture, corner, new Path(), model.Width, model.Height);
+                InGameScreen.creeps.Add(creep);
+                Frame();
+                Assert.Equal(corner, creep.absolutePosition);
+            });
+        }
+
+        [Fact]
         public void RushCreepsChaseThePlayer()
         {
             Run(game =>
@@ -76,6 +103,12 @@ namespace Hackathon.Tests
                 float distance = (creep.getCenter() - InGameScreen.player.getCenter()).Length();
                 Frame();
                 Assert.True((creep.getCenter() - InGameScreen.player.getCenter()).Length() < distance);
+
+                // On the player's centre it stays put.
+                creep.absolutePosition += InGameScreen.player.getCenter() - creep.getCenter();
+                Vector2 onPlayer = creep.absolutePosition;
+                Frame();
+                Assert.Equal(onPlayer, creep.absolutePosition);
             });
         }
     }
