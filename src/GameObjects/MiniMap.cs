@@ -53,9 +53,9 @@ namespace Hackathon.GameObjects
             // Anchors the minimap's bottom edge to the screen bottom: a 400-pixel-tall minimap
             // texture at scale 0.72 is 288 tall, so it starts at y = 720 − 288 = 432.
             position = new Vector2(0, Game1.ViewportY - (int)(Height*scale));
-            Rectangle sourceRectangle = new Rectangle((int)position.X, (int)position.Y, (int)(Width * scale), (int)(Height * scale));
+            Rectangle destinationRectangle = new Rectangle((int)position.X, (int)position.Y, (int)(Width * scale), (int)(Height * scale));
 
-            spriteBatch.Draw(mapTexture, sourceRectangle, Color.White * 0.5f);
+            spriteBatch.Draw(mapTexture, destinationRectangle, Color.White * 0.5f);
 
             foreach (Tower tower in InGameScreen.towers)
             {

@@ -50,11 +50,11 @@ namespace Hackathon.GameObjects
             baseDamage = 3;
         }
 
-        public Unit(Vector2 v, float h = 100, int l = 1)
+        public Unit(Vector2 position, float health = 100, int level = 1)
         {
-            absolutePosition = v;
-            maxHealth = health = h;
-            level = l;
+            absolutePosition = position;
+            maxHealth = this.health = health;
+            this.level = level;
             baseDamage = 3;
         }
 
@@ -108,13 +108,13 @@ namespace Hackathon.GameObjects
             if (X < 0 || X+Width > InGameScreen.map.Width || Y < 0 || Y+Height > InGameScreen.map.Height)
                 return true;
             int w = Width * Height;
-            Color[] p_TmpOverlayColors = new Color[w];
-            InGameScreen.map.GetOverlayData(new Rectangle((int)X, (int)Y, Width, Height), p_TmpOverlayColors);
+            Color[] mapColors = new Color[w];
+            InGameScreen.map.GetOverlayData(new Rectangle((int)X, (int)Y, Width, Height), mapColors);
             // A white map pixel under an opaque unit pixel is a collision; for a 32 by 32 unit,
             // row 2, column 5 compares index 69 in both arrays.
             for (int i = 0; i < Height; ++i)
                 for (int j = 0; j < Width; ++j)
-                    if (p_TmpOverlayColors[i * Width + j] == Color.White &&
+                    if (mapColors[i * Width + j] == Color.White &&
                       overlayColors[i * Width + j].A != 0)
                         return true;
             return false;
@@ -128,20 +128,20 @@ namespace Hackathon.GameObjects
             {
                 // Check pixel collision
                 int w = p.texture.Width * p.texture.Height;
-                Color[] TankOverlayColors = new Color[w];
+                Color[] projectileColors = new Color[w];
                 // With an offset of (10, 4), projectile pixel (0, 0) lands on unit row 4, column
-                // 10; x holds the row and y the column.
+                // 10.
                 Vector2 collisionvector = p.position - absolutePosition;
-                p.texture.GetData<Color>(0, new Rectangle(0, 0, p.texture.Width, p.texture.Height), TankOverlayColors, 0, w);
+                p.texture.GetData<Color>(0, new Rectangle(0, 0, p.texture.Width, p.texture.Height), projectileColors, 0, w);
                 for (int i = 0; i < p.texture.Height; ++i)
                     for (int j = 0; j < p.texture.Width; ++j)
                     {
-                        int x = i + (int)collisionvector.Y;
-                        int y = j + (int)collisionvector.X;
+                        int row = i + (int)collisionvector.Y;
+                        int column = j + (int)collisionvector.X;
                         // Projectile pixels outside the unit's area are skipped, keeping the
                         // overlayColors index in range.
-                        if (x >= 0 && x < Height && y >= 0 && y < Width)
-                            if (overlayColors[x * Width + y].A != 0 && TankOverlayColors[i * p.texture.Width + j].A != 0)
+                        if (row >= 0 && row < Height && column >= 0 && column < Width)
+                            if (overlayColors[row * Width + column].A != 0 && projectileColors[i * p.texture.Width + j].A != 0)
                             {
                                 return true;
                             }

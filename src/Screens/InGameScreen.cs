@@ -574,42 +574,42 @@ namespace Hackathon.Screens
             }
 
             // Ovde apdejtujem projektile
-            int cre;
+            int projC;
             int creC = 0;
             int i, j, k, l;
 
             // These are working counts. Entries at index count and beyond are treated as removed
             // until the RemoveRange calls after the loop trim them.
-            cre = projectiles.Count;
+            projC = projectiles.Count;
             creC = creeps.Count;
             int towC = towers.Count;
             int barC = barracks.Count;
 
             // Brisem iz liste sve prostige koji su istekli
-            for (i = 0; i < cre; i++)
+            for (i = 0; i < projC; i++)
             {
                 // A shot expires once its straight-line distance from startPosition exceeds range:
                 // from (100, 100) to (400, 500) is 500, so a range of 450 removes it. Removal
-                // copies the last live entry into slot i, shrinks cre and steps i back so the loop
-                // rechecks slot i. With cre 5 and slot 2 expired, slot 2 gets projectile 4, cre
+                // copies the last live entry into slot i, shrinks projC and steps i back so the loop
+                // rechecks slot i. With projC 5 and slot 2 expired, slot 2 gets projectile 4, projC
                 // becomes 4, and slot 2 is tested again.
                 if ((projectiles[i].position - projectiles[i].startPosition).Length() > projectiles[i].range)
                 {
-                    projectiles[i--] = projectiles[cre=cre-1];
+                    projectiles[i--] = projectiles[projC=projC-1];
                     continue;
                 }
                 else if (projectiles[i].position.X < 0 || projectiles[i].position.Y < 0 || projectiles[i].position.X > map.Width || projectiles[i].position.Y > map.Height)
                 {
                     // A shot outside 0 to map.Width or 0 to map.Height is dropped with the same
                     // swap.
-                    projectiles[i--] = projectiles[cre=cre-1];
+                    projectiles[i--] = projectiles[projC=projC-1];
                     continue;
                 }
                 else if (projectiles[i].fCollisionWithMap())
                 {
                     // Only shots that passed the range and bounds tests reach the map collision
                     // test.
-                    projectiles[i--] = projectiles[cre=cre-1];
+                    projectiles[i--] = projectiles[projC=projC-1];
                     continue;
                 }
 
@@ -629,7 +629,7 @@ namespace Hackathon.Screens
                         if (creeps[j].fCollisionWithProjectile(projectiles[i]))
                         {
                             creeps[j].hit(projectiles[i], gameTime);
-                            projectiles[i--] = projectiles[cre=cre-1];
+                            projectiles[i--] = projectiles[projC=projC-1];
                             if (creeps[j].health <= 0)
                             {
                                 player.GetExperienceAndMoney(creeps[j]);
@@ -647,7 +647,7 @@ namespace Hackathon.Screens
                         if (towers[k].fCollisionWithProjectile(projectiles[i]))
                         {
                             towers[k].hit(projectiles[i], gameTime);
-                            projectiles[i--] = projectiles[cre=cre-1];
+                            projectiles[i--] = projectiles[projC=projC-1];
                             if (towers[k].health <= 0)
                             {
                                 // Only a tower drawn with towerGlavnaTexture counts as a guardian,
@@ -669,7 +669,7 @@ namespace Hackathon.Screens
                         if (barracks[l].fCollisionWithProjectile(projectiles[i]))
                         {
                             barracks[l].hit(projectiles[i], gameTime);
-                            projectiles[i--] = projectiles[cre=cre-1];
+                            projectiles[i--] = projectiles[projC=projC-1];
                             if (barracks[l].health <= 0)
                             {
                                 // Outside rush mode, destroying the final barrack raises WIN and
@@ -704,7 +704,7 @@ namespace Hackathon.Screens
                         return;
                     }
                         
-                    projectiles[i--] = projectiles[cre=cre-1];
+                    projectiles[i--] = projectiles[projC=projC-1];
                     
 
                     continue;
@@ -713,7 +713,7 @@ namespace Hackathon.Screens
             // Trims everything past the working counts. If two creeps died, creC is two less than
             // creeps.Count, and the last two slots, which only hold references already copied
             // forward, are dropped.
-            projectiles.RemoveRange(cre, projectiles.Count - cre);
+            projectiles.RemoveRange(projC, projectiles.Count - projC);
             creeps.RemoveRange(creC, creeps.Count - creC);
             towers.RemoveRange(towC, towers.Count - towC);
             barracks.RemoveRange(barC, barracks.Count - barC);
