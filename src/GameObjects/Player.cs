@@ -54,7 +54,7 @@ namespace Hackathon.GameObjects
             this.aaSprite = new AnimatedSprite(texture, 0, 0, Width, Height, 1);
             this.aaSprite.IsAnimating = true;
             this.aaSprite.iFrameCount = 11;
-            this.aaSprite.FrameLength = (float)0.1;
+            this.aaSprite.FrameLength = 0.1f;
             this.overlayTexture = overlay;
             this.GenerateOverlayColors();
             if (InGameScreen.Rush)
@@ -174,7 +174,7 @@ namespace Hackathon.GameObjects
 
         private void UpdateDmg()
         {
-            this.baseDamage = (int)(level + 3); 
+            this.baseDamage = level + 3;
         }
 
         private void UpdateHP()
@@ -305,7 +305,7 @@ namespace Hackathon.GameObjects
             // level + 3 plus item damage, so at level 4 with no items it is 10 + 7 = 17.
             projectile.projectileSpeed = 5 + InGameScreen.player.getSpeed() - 2;
             projectile.range = this.GetRange();
-            projectile.baseDamage = (int)(Math.Sqrt((double)level)*5) + this.GetDamage();
+            projectile.baseDamage = (int)(Math.Sqrt(level)*5) + this.GetDamage();
             InGameScreen.projectiles.Add(projectile);
         }
 

@@ -36,8 +36,7 @@ namespace Hackathon.Screens
         }
         public override void Update(GameTime gameTime)
         {
-            Keys playKey = Keys.Space;
-            if (KeyboardControl.KeyPressed(playKey))
+            if (KeyboardControl.KeyPressed(Keys.Space))
             {
                 ScreenEvent.Invoke("MENU", new EventArgs());
             }
@@ -54,11 +53,11 @@ namespace Hackathon.Screens
             float scale = 1;
             if (Game1.ViewportX < message.Width)
             {
-                scale = (float)Game1.ViewportX / (float)message.Width;
+                scale = (float)Game1.ViewportX / message.Width;
             }
             if (Game1.ViewportY < message.Height)
             {
-                scale = Math.Min(scale, (float)Game1.ViewportY / (float)message.Height);
+                scale = Math.Min(scale, (float)Game1.ViewportY / message.Height);
             }
             spriteBatch.Draw(blueBackground, new Rectangle(0, 0, Game1.ViewportX, Game1.ViewportY), Color.White);
             // For the 1000x1000 image at 0.72, the 720x720 rectangle starts at (640 - 360, 360 -

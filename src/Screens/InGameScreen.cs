@@ -529,8 +529,6 @@ namespace Hackathon.Screens
             // Draw places the cursor from Game1.MouseX and Game1.MouseY, so they are refreshed at
             // the start of each frame.
             Game1.MouseX = mouseState.X;
-
-            mouseState = Mouse.GetState();
             Game1.MouseY = mouseState.Y;
             
 
@@ -617,7 +615,7 @@ namespace Hackathon.Screens
 
 
                 // Ovde proveravam da li je pogodio creepa, zgradu ili igraca
-                if (projectiles[i].isPlayer == true)
+                if (projectiles[i].isPlayer)
                 {
                     // A player shot hits at most one creep: after a hit the shot is swapped out
                     // and the loop breaks. A creep at or below zero health first pays the player
@@ -677,7 +675,7 @@ namespace Hackathon.Screens
                                 // for this frame.
                                 if (!Rush)
                                 {
-                                    if (finalBarrack == true)
+                                    if (finalBarrack)
                                     {
                                         ScreenEvent.Invoke("WIN", new EventArgs());
                                         return;
@@ -876,11 +874,11 @@ namespace Hackathon.Screens
             // Dohvatanje apsolutne pozicije igraca
             Vector2 absPosition = player.absolutePosition;
 
-            ScreenPosition.X = (float)Math.Max(0, absPosition.X - (viewportWidth >> 1) + (player.Width >> 1));
-            ScreenPosition.X = (float)Math.Min(ScreenPosition.X, mapWidth - viewportWidth);
+            ScreenPosition.X = Math.Max(0, absPosition.X - (viewportWidth >> 1) + (player.Width >> 1));
+            ScreenPosition.X = Math.Min(ScreenPosition.X, mapWidth - viewportWidth);
 
-            ScreenPosition.Y = (float)Math.Max(0, absPosition.Y - (viewportHeight >> 1) + (player.Height >> 1));
-            ScreenPosition.Y = (float)Math.Min(ScreenPosition.Y, mapHeight - viewportHeight);
+            ScreenPosition.Y = Math.Max(0, absPosition.Y - (viewportHeight >> 1) + (player.Height >> 1));
+            ScreenPosition.Y = Math.Min(ScreenPosition.Y, mapHeight - viewportHeight);
             
         }
 

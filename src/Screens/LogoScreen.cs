@@ -53,11 +53,11 @@ namespace Hackathon.Screens
             float scale = 1;
             if (Game1.ViewportX < logoTexture.Width)
             {
-                scale = (float)Game1.ViewportX / (float)logoTexture.Width;
+                scale = (float)Game1.ViewportX / logoTexture.Width;
             }
             if (Game1.ViewportY < logoTexture.Height)
             {
-                scale = Math.Min(scale, (float)Game1.ViewportY / (float)logoTexture.Height);
+                scale = Math.Min(scale, (float)Game1.ViewportY / logoTexture.Height);
             }
             spriteBatch.Draw(blueBackground, new Rectangle(0, 0, Game1.ViewportX, Game1.ViewportY), Color.White);
             spriteBatch.Draw(

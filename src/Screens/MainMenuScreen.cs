@@ -52,11 +52,11 @@ namespace Hackathon.Screens
             float scale = 1f;
             if (Game1.ViewportX < mainMenu.Width)
             {
-                scale = (float)Game1.ViewportX / (float)mainMenu.Width;
+                scale = (float)Game1.ViewportX / mainMenu.Width;
             }
             if (Game1.ViewportY < mainMenu.Height)
             {
-                scale = Math.Min(scale, (float)Game1.ViewportY / (float)mainMenu.Height);
+                scale = Math.Min(scale, (float)Game1.ViewportY / mainMenu.Height);
             }
             spriteBatch.Draw(blueBackground, new Rectangle(0, 0, Game1.ViewportX, Game1.ViewportY), Color.White);
             // Centered horizontally but pinned to the top edge (y = 0) instead of being centered

@@ -36,8 +36,7 @@ namespace Hackathon.Screens
         }
         public override void Update(GameTime gameTime)
         {
-            Keys playKey = Keys.Space;
-            if (KeyboardControl.KeyPressed(playKey))
+            if (KeyboardControl.KeyPressed(Keys.Space))
             {
                 ScreenEvent.Invoke("MENU", new EventArgs());
             }
@@ -55,11 +54,11 @@ namespace Hackathon.Screens
             float scale = 1;
             if (Game1.ViewportX < message.Width)
             {
-                scale = (float)Game1.ViewportX / (float)message.Width;
+                scale = (float)Game1.ViewportX / message.Width;
             }
             if (Game1.ViewportY < message.Height)
             {
-                scale = Math.Min(scale, (float)Game1.ViewportY / (float)message.Height);
+                scale = Math.Min(scale, (float)Game1.ViewportY / message.Height);
             }
             spriteBatch.Draw(blueBackground, new Rectangle(0, 0, Game1.ViewportX, Game1.ViewportY), Color.White);
             // Centered on both axes: an 800x600 image at scale 1 in a 1280x720 viewport gets its
